@@ -12,6 +12,13 @@ namespace MysteryNovels
         private Label txt1;
         private ListView gridView2;
 
+        public locationOption()
+        {
+            InitializeComponent();
+        }
+
+        public string Name { get; set; }
+
         async void Handle_ItemSelected(object sender, Xamarin.Forms.SelectedItemChangedEventArgs e)
         {
             try
