@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using BottomSheet.Core;
+using Newtonsoft.Json.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.PancakeView;
 using Xamarin.Forms.Xaml;
@@ -11,13 +14,37 @@ namespace MysteryNovels
         private Grid mainGrid;
         private Label txt1;
         private ListView gridView2;
+        private string name;
 
         public locationOption()
         {
             InitializeComponent();
         }
 
-        public string Name { get; set; }
+        /// <summary>
+        /// A story number ("1" to "15") fills the sheet with that story's title and chapters from
+        /// chapters.json; "99" fills it with the stories saved to Favorites.
+        /// </summary>
+        public string Name
+        {
+            get { return name; }
+            set
+            {
+                name = value;
+                if (value == "99")
+                {
+                    txt1.Text = "Favorites";
+                    gridView2.ItemsSource = DependencyService.Get<IFileService>().ReadFiles("storyBook_dalnovanOHQFDINRE185936586");
+                    return;
+                }
+                using (var reader = new StreamReader(GetType().Assembly.GetManifestResourceStream("MysteryNovels.chapters.json")))
+                {
+                    var book = JObject.Parse(reader.ReadToEnd())[value];
+                    txt1.Text = (string)book["title"];
+                    gridView2.ItemsSource = book["chapters"].ToObject<List<chapter>>();
+                }
+            }
+        }
 
         async void Handle_ItemSelected(object sender, Xamarin.Forms.SelectedItemChangedEventArgs e)
         {

@@ -68,6 +68,43 @@ namespace MysteryNovels.Tests
         }
 
         [Fact]
+        public void AStoryOpensTheSheetOnItsChapters()
+        {
+            var phone = Start(false);
+            phone.Command("select His Last Bow");
+            Assert.Equal(new[] { "His Last Bow", "(cl1.png)", "- Chapter 1: The Clue", "- Chapter 2: The Answer" }, Shown(phone).Skip(19));
+            phone.Command("tap cl1.png");
+            Assert.Equal(15, Rows(phone));
+        }
+
+        [Fact]
+        public void AChapterOpensInTheReaderWithAnAdForEvenIndexes()
+        {
+            var phone = Start(false);
+            phone.Command("select The Monkey's Paw");
+            phone.Command("select Chapter 1: The Clue");
+            Assert.Equal(new[] { "== main ==", "(qw.png)", "Chapter 1: The Clue", "A placeholder for the first chapter of The Monkey's Paw: the clue is found." }, Shown(phone));
+            Assert.DoesNotContain("INTERSTITIAL", output.ToString());
+            phone.Command("tap qw.png");
+            phone.Command("select Chapter 2: The Answer");
+            Assert.Contains("INTERSTITIAL", output.ToString());
+            Assert.IsType<main>(phone.Top);
+        }
+
+        [Fact]
+        public void FavoritesListWhatWasSaved()
+        {
+            var phone = Start(false);
+            phone.Command("tap fav.png");
+            Assert.Contains("Favorites", Shown(phone));
+            Assert.Equal(15, Rows(phone));
+            DependencyService.Get<IFileService>().CreateFile(Favorites, "A Saved Story", "Its text.");
+            phone.Command("tap fav.png");
+            phone.Command("select A Saved Story");
+            Assert.Equal(new[] { "== main ==", "(qw.png)", "A Saved Story", "Its text." }, Shown(phone));
+        }
+
+        [Fact]
         public void ShareHandsTheMessageToTheShareService()
         {
             var phone = Start(false);
