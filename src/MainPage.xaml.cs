@@ -150,6 +150,30 @@ namespace MysteryNovels
 
                 if (CrossConnectivity.Current.IsConnected)
                 {
+                    var messages = await GetServerMessage();
+                    if (messages.Count > 0)
+                    {
+                        msg.Text = messages[0].message;
+                        name.Text = messages[0].appName;
+                        appLink1 = messages[0].downloadLink;
+                        if (string.IsNullOrEmpty(messages[0].videoUrl))
+                        {
+                            img1.Source = messages[0].imageUrl;
+                            img1.IsVisible = true;
+                        }
+                        else
+                        {
+                            videoPlayer1.Source = messages[0].videoUrl;
+                            videoPlayer1.IsVisible = true;
+                        }
+                        pan1.IsVisible = true;
+                    }
+                    var ratings = await GetRatingMessage();
+                    if (ratings.Count > 0)
+                    {
+                        txt9.Text = ratings[0].message;
+                        pan2.IsVisible = true;
+                    }
                 }
             }
             catch (Exception e)
@@ -170,8 +194,7 @@ namespace MysteryNovels
         private void Button_Clicked(object sender, EventArgs e)
         {
 
-            // appLink1 is never assigned in the shown code, so the URI built here comes from an
-            // empty string.
+            // appLink1 holds the download link of the server message that OnAppearing shows in pan1.
             Launcher.OpenAsync(new Uri(appLink1));
         }
 

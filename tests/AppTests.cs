@@ -114,6 +114,15 @@ namespace MysteryNovels.Tests
         }
 
         [Fact]
+        public void PanelsShowOnlyTheMessagesThatTheFiltersKeep()
+        {
+            var shown = Shown(Start(true));
+            Assert.Equal(new[] { "(cl1.png)", "Try our new puzzle app", "Puzzle Box", "[Download Now]", "(cl1.png)", "Enjoying the mysteries? Rate us!", "(rt2.png)" }, shown.Skip(shown.Length - 7));
+            Assert.DoesNotContain("A hidden message", shown);
+            Assert.DoesNotContain("Rate our other app", shown);
+        }
+
+        [Fact]
         public void ArrayToImageConverterTurnsOnlyBytesIntoAnImage()
         {
             var converter = new ArrayToImageConverter();
