@@ -27,7 +27,7 @@ namespace MysteryNovels
         public void CreateFile(string fileName, string half, string full)
         {
             createFolder(fileName);
-            int index = ReadFiles(fileName).Count + 1;
+            int index = Directory.GetFiles(FolderOf(fileName)).Length + 1;
             var saved = new chapter { index = index, halfText = half, fullText = full };
             File.WriteAllText(Path.Combine(FolderOf(fileName), index + ".json"), JsonConvert.SerializeObject(saved));
         }
