@@ -14,12 +14,18 @@ namespace MysteryNovels
             tit = title;
             DependencyService.Get<IAdmobInterstitial>().Show("YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
             // Runs on the UI thread so the awaited download can set txt2.Text directly; here text
-            // is a web address, not the story.
+            // is a web address, not the story. A failed download leaves txt2 empty.
             Device.BeginInvokeOnMainThread(async () =>
             {             
-                var httpClient = new HttpClient();
-                var response = await httpClient.GetStringAsync(text);
-                txt2.Text = response;
+                try
+                {
+                    using (var httpClient = new HttpClient())
+                    {
+                        var response = await httpClient.GetStringAsync(text);
+                        txt2.Text = response;
+                    }
+                }
+                catch (Exception e) { }
             });
         }
         string tit = "";

@@ -65,6 +65,9 @@ namespace MysteryNovels.Tests
             Assert.Equal(("The Missing Key", "A placeholder story: the key was in the garden all along.\n"), (saved.halfText, saved.fullText));
             phone.Command("tap qw.png");
             Assert.IsType<MainPage>(phone.Top);
+            phone.Top.Navigation.PushModalAsync(new main1("http://127.0.0.1:8765/gone.txt", 100, "Gone"));
+            phone.Command("tap qw.png");
+            Assert.DoesNotContain(output.ToString().Split('\n'), line => line.StartsWith("!"));
         }
 
         [Fact]
