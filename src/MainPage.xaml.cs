@@ -62,10 +62,10 @@ namespace MysteryNovels
                         // Any failure (no reply, bad data) lands in the empty catch below, so the
                         // carousel just stays empty; the spinner is still hidden because those
                         // lines sit after the try.
-                        var a = await GetLifeHacksVideos();
-                        foreach(var i in a)
+                        var fetched = await GetOnlineStories();
+                        foreach(var item in fetched)
                         {
-                            onlineStories.Add(new onlineStory { title = i.title, imageURl = i.imageURl, fullText = i.fullText });
+                            onlineStories.Add(new onlineStory { title = item.title, imageURl = item.imageURl, fullText = item.fullText });
                         }
                         castList.ItemsSource = onlineStories;
                         // The indicators control is added after ItemsSource is set, so dots appear
@@ -101,7 +101,7 @@ namespace MysteryNovels
             }
         }
 
-        public async Task<List<onlineStory>> GetLifeHacksVideos()
+        public async Task<List<onlineStory>> GetOnlineStories()
         {
             var firebase = new FirebaseClient("https://novels-store.firebaseio.example/");
             var items = await firebase.Child("onlineStory").OnceAsync<onlineStory>();
@@ -187,8 +187,8 @@ namespace MysteryNovels
             var image = (Image)sender;
             // The carousel template binds each image to an onlineStory, so the tapped image's
             // BindingContext holds the story whose text and title are shown.
-            var ge = image.BindingContext as onlineStory;
-            await Navigation.PushModalAsync(new main1(ge.fullText, 100, ge.title));
+            var tappedStory = image.BindingContext as onlineStory;
+            await Navigation.PushModalAsync(new main1(tappedStory.fullText, 100, tappedStory.title));
         }
 
         private void Button_Clicked(object sender, EventArgs e)
@@ -219,101 +219,101 @@ namespace MysteryNovels
         }
 
         /// <summary>
-        /// SelectedItem turns null when the selection is cleared, and the "as" cast then leaves vm
+        /// SelectedItem turns null when the selection is cleared, and the "as" cast then leaves selected
         /// null, so the index check needs a selected story.
         /// </summary>
         private void Handle_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
-            var vm = e.SelectedItem as story;
+            var selected = e.SelectedItem as story;
 
             // Each index 1 to 15 sets btm.Name to that number as text before opening the sheet;
             // the name is set first so the sheet opens with the right content. Any other index
             // leaves the sheet closed.
-            if (vm.index == 1)
+            if (selected.index == 1)
             {
                 btm.Name = "1";
                 btm.IsOpen = true;
 
             }
-            else if (vm.index == 2)
+            else if (selected.index == 2)
             {
                 btm.Name = "2";
                 btm.IsOpen = true;
 
             }
-            else if (vm.index == 3)
+            else if (selected.index == 3)
             {
                 btm.Name = "3";
                 btm.IsOpen = true;
 
             }
-            else if (vm.index == 4)
+            else if (selected.index == 4)
             {
                 btm.Name = "4";
                 btm.IsOpen = true;
 
             }
-            else if (vm.index == 5)
+            else if (selected.index == 5)
             {
                 btm.Name = "5";
                 btm.IsOpen = true;
 
             }
-            else if (vm.index == 6)
+            else if (selected.index == 6)
             {
                 btm.Name = "6";
                 btm.IsOpen = true;
 
             }
-            else if (vm.index == 7)
+            else if (selected.index == 7)
             {
                 btm.Name = "7";
                 btm.IsOpen = true;
 
             }
-            else if (vm.index == 8)
+            else if (selected.index == 8)
             {
                 btm.Name = "8";
                 btm.IsOpen = true;
 
             }
-            else if (vm.index == 9)
+            else if (selected.index == 9)
             {
                 btm.Name = "9";
                 btm.IsOpen = true;
 
             }
-            else if (vm.index == 10)
+            else if (selected.index == 10)
             {
                 btm.Name = "10";
                 btm.IsOpen = true;
 
             }
-            else if (vm.index == 11)
+            else if (selected.index == 11)
             {
                 btm.Name = "11";
                 btm.IsOpen = true;
 
             }
-            else if (vm.index == 12)
+            else if (selected.index == 12)
             {
                 btm.Name = "12";
                 btm.IsOpen = true;
 
             }
-            else if (vm.index == 13)
+            else if (selected.index == 13)
             {
                 btm.Name = "13";
                 btm.IsOpen = true;
 
             }
-            else if (vm.index == 14)
+            else if (selected.index == 14)
             {
                 btm.Name = "14";
                 btm.IsOpen = true;
 
             }
-            else if (vm.index == 15)
+            else if (selected.index == 15)
             {
                 btm.Name = "15";
                 btm.IsOpen = true;
