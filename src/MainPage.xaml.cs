@@ -219,8 +219,8 @@ namespace MysteryNovels
         }
 
         /// <summary>
-        /// SelectedItem turns null when the selection is cleared, and the "as" cast then leaves selected
-        /// null, so the index check needs a selected story.
+        /// SelectedItem turns null when the selection is cleared, and the "as" cast then leaves
+        /// selected null, so the index check needs a selected story.
         /// </summary>
         private void Handle_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
